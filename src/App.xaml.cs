@@ -45,9 +45,9 @@ namespace TestTreeView1
             try
             {
                 string errorMsg = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
-                // Double quotes and CRLF are replaced so the message fits inside the double-quoted
-                // script string below.
-                errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", @"\n");
+                // Double quotes and line breaks, CRLF or LF, are replaced so the message fits inside the
+                // double-quoted script string below.
+                errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", @"\n").Replace("\n", @"\n");
 
                 System.Windows.Browser.HtmlPage.Window.Eval("throw new Error(\"Unhandled Error in Silverlight Application " + errorMsg + "\");");
             }
